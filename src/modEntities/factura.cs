@@ -1,0 +1,7 @@
+namespace modEntities
+{
+    public class factura
+    {
+        public int id { get; set; }
+    }
+}
