@@ -139,9 +139,9 @@ namespace @base
                         argarchOriginal3.PFiller = FuncUtiles.CerosAIzq("", 85, " ");
                         Linea = Linea + argarchOriginal3.Ptiporeg3 + argarchOriginal3.Ptotdeb3 + argarchOriginal3.Pcantregd3 + argarchOriginal3.ptotdebbna3 + argarchOriginal3.Pcantregbna3 + argarchOriginal3.PFiller;
                         argarchOriginal3 = null;
-                        // The append flag is true, so if the chosen file already exists the new
-                        // content is added at its end.
-                        My.MyProject.Computer.FileSystem.WriteAllText(guardar.FileName, Linea, true, System.Text.Encoding.ASCII);
+                        // The append flag is false, so if the chosen file already exists the new
+                        // content replaces it.
+                        My.MyProject.Computer.FileSystem.WriteAllText(guardar.FileName, Linea, false, System.Text.Encoding.ASCII);
                     }
 
                     cantErr = lstLibroDiarioErrores.Count;
@@ -289,7 +289,7 @@ namespace @base
                         argarchOriginal1.importeCasos = FuncUtiles.CerosAIzq(Conversions.ToString(Math.Round(importe * 100m, 0)).ToString(), 15, "0");
                         Linea = Conversions.ToString(Operators.ConcatenateObject(Linea, Operators.ConcatenateObject(argarchOriginal1.tipoNovedadPie + argarchOriginal1.cantidadCasos + argarchOriginal1.importeCasos, RellenarBlanco("", 177, true))));
                         argarchOriginal1 = null;
-                        My.MyProject.Computer.FileSystem.WriteAllText(guardar.FileName, Linea, true, System.Text.Encoding.ASCII);
+                        My.MyProject.Computer.FileSystem.WriteAllText(guardar.FileName, Linea, false, System.Text.Encoding.ASCII);
                     }
 
                     cantErr = lstLibroDiarioErrores.Count;

@@ -31,6 +31,18 @@ namespace Convenios.Tests
         }
 
         [Fact]
+        public void ReemplazaElArchivoExistente()
+        {
+            File.WriteAllText(Salida, "anterior");
+            Convenios.lstLibroDiario.Add(Entrada(1, "20123456786", 150.50m, Cuenta("0110123401234567890123")));
+            int cantErr = 0;
+
+            Correr(() => Convenios.ArchBcoNacionInteligente(Vencimiento, ref cantErr, "5"));
+
+            Assert.StartsWith("11630102210092315PE", File.ReadAllText(Salida));
+        }
+
+        [Fact]
         public void SinCuentasNoEscribeArchivo()
         {
             Convenios.lstLibroDiario.Add(Entrada(1, "20123456786", 150.50m));

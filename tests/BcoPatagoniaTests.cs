@@ -58,6 +58,18 @@ namespace Convenios.Tests
         }
 
         [Fact]
+        public void ReemplazaElArchivoExistente()
+        {
+            File.WriteAllText(Salida, "anterior");
+            Convenios.lstLibroDiario.Add(Entrada(1, "20123456786", 150m, Cuenta("0110123401234567890123")));
+            int cantErr = 0;
+
+            Correr(() => Convenios.ArchivoBcoPatagonia(Vencimiento, ref cantErr, 2));
+
+            Assert.StartsWith("H30712345679", File.ReadAllText(Salida));
+        }
+
+        [Fact]
         public void SecuenciaCeroProponeUno()
         {
             int cantErr = 0;

@@ -60,7 +60,9 @@ namespace Convenios.Tests
             var timer = new Timer { Interval = 100 };
             timer.Tick += (s, e) =>
             {
-                foreach (var form in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                // Only the topmost dialog is answered: the save dialog waits under its overwrite question.
+                var form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal);
+                if (form != null)
                 {
                     var controles = Controles(form).ToList();
                     var boton = controles.OfType<Button>().FirstOrDefault(b => b.Text == "Save");
@@ -69,8 +71,8 @@ namespace Convenios.Tests
                         // Mono's message box draws its text itself: it is kept in a field of the form.
                         var campos = form.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic);
                         Mensaje = string.Join("\n", campos.Where(c => c.FieldType == typeof(string)).Select(c => c.GetValue(form)));
-                        form.Close();
-                        continue;
+                        form.BeginInvoke(new Action(controles.OfType<Button>().First(b => b.Text == "OK").PerformClick));
+                        return;
                     }
 
                     var nombre = controles.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown);
