@@ -29,8 +29,7 @@ namespace @base
 
             try
             {
-                var argguardar = new SaveFileDialog();
-                guardar = argguardar;
+                guardar = new SaveFileDialog();
                 guardar.CheckPathExists = true;
                 guardar.AddExtension = true;
                 guardar.ValidateNames = true;
@@ -46,32 +45,28 @@ namespace @base
                     pb.Maximum = lstLibroDiario.Count;
                     frmArchivo.Show();
                     var novedad = new ArchivoBcoNacionInteligente();
-                    ArchivoBcoNacionInteligente argarchOriginal = novedad;
-                    argarchOriginal.EtipoRegistro = "1";
-                    argarchOriginal.Ecasa1 = "1630";
-                    argarchOriginal.Eproducto1 = "10";
-                    argarchOriginal.Ecuenta1 = "2210092315";
-                    argarchOriginal.Emoneda = "P";
-                    argarchOriginal.Eid1 = "E";
+                    novedad.EtipoRegistro = "1";
+                    novedad.Ecasa1 = "1630";
+                    novedad.Eproducto1 = "10";
+                    novedad.Ecuenta1 = "2210092315";
+                    novedad.Emoneda = "P";
+                    novedad.Eid1 = "E";
                     // Esec1 is the month in two digits followed by the sequence. For example,
                     // month 3 and sequence "05" give "0305".
-                    argarchOriginal.Esec1 = FuncUtiles.CerosAIzq(fechaVencimiento.Month.ToString(), 2, "0");
-                    ArchivoBcoNacionInteligente argarchOriginal1 = novedad;
-                    argarchOriginal1.Esec1 = novedad.Esec1 + nroSecuencia;
+                    novedad.Esec1 = FuncUtiles.CerosAIzq(fechaVencimiento.Month.ToString(), 2, "0");
+                    novedad.Esec1 = novedad.Esec1 + nroSecuencia;
                     // The date is written as yyyymmdd: four digits for the year, then two for the
                     // month, then two for the day.
-                    argarchOriginal.Efechatop1 = FuncUtiles.CerosAIzq(fechaVencimiento.Year.ToString(), 4, "0") + FuncUtiles.CerosAIzq(fechaVencimiento.Month.ToString(), 2, "0") + FuncUtiles.CerosAIzq(fechaVencimiento.Day.ToString(), 2, "0");
-                    argarchOriginal.Ebna1 = "REE";
-                    argarchOriginal.EFiller = FuncUtiles.CerosAIzq("", 94, " ");
+                    novedad.Efechatop1 = FuncUtiles.CerosAIzq(fechaVencimiento.Year.ToString(), 4, "0") + FuncUtiles.CerosAIzq(fechaVencimiento.Month.ToString(), 2, "0") + FuncUtiles.CerosAIzq(fechaVencimiento.Day.ToString(), 2, "0");
+                    novedad.Ebna1 = "REE";
+                    novedad.EFiller = FuncUtiles.CerosAIzq("", 94, " ");
                     Linea = novedad.EtipoRegistro + novedad.Ecasa1 + novedad.Eproducto1 + novedad.Ecuenta1 + novedad.Emoneda + novedad.Eid1 + novedad.Esec1 + novedad.Efechatop1 + novedad.Ebna1 + novedad.EFiller;
                     Linea += Environment.NewLine;
-                    argarchOriginal = null;
                     // Every entry advances the progress bar, whether or not it has an account.
                     // Because of this, pb.Maximum equals lstLibroDiario.Count.
                     foreach (var r in lstLibroDiario)
                     {
                         novedad = new ArchivoBcoNacionInteligente();
-                        ArchivoBcoNacionInteligente argarchOriginal2 = novedad;
                         var cbus = new entidad_cuenta();
                         // Entries whose customer has no bank account get no detail line. They are
                         // added to lstLibroDiarioErrores instead.
@@ -86,21 +81,21 @@ namespace @base
                                 cbus = r.Entidad.lstEntidadCuenta.Find(x => Operators.CompareString(x.v_cbuBanco, "011", false) == 0);
                             else
                                 cbus = r.Entidad.lstEntidadCuenta.First();
-                            argarchOriginal2.Ctiporeg2 = "2";
-                            argarchOriginal2.Csubctacl2 = FuncUtiles.CerosAIzq(cbus.v_cbuSucursal, 4, "0");
+                            novedad.Ctiporeg2 = "2";
+                            novedad.Csubctacl2 = FuncUtiles.CerosAIzq(cbus.v_cbuSucursal, 4, "0");
                             if (Operators.CompareString(cbus.tipo, "CUENTA CORRIENTE", false) == 0)
-                                argarchOriginal2.Csistctacl2 = "CC";
+                                novedad.Csistctacl2 = "CC";
                             else
-                                argarchOriginal2.Csistctacl2 = "CA";
-                            argarchOriginal2.Cctacl2 = FuncUtiles.CerosAIzq(cbus.v_cbuCuentaNro, 11, "0");
+                                novedad.Csistctacl2 = "CA";
+                            novedad.Cctacl2 = FuncUtiles.CerosAIzq(cbus.v_cbuCuentaNro, 11, "0");
                             // The amount is written in cents, zero-padded to 15 digits. For
                             // example, 123.45 becomes "000000000012345".
-                            argarchOriginal2.Cimporte2 = FuncUtiles.CerosAIzq(Conversions.ToString(Math.Round(r.v_Importe * 100m, 0)).ToString(), 15, "0");
-                            argarchOriginal2.Cfechavto2 = FuncUtiles.CerosAIzq("", 8, "0");
-                            argarchOriginal2.Cestado2 = "0";
-                            argarchOriginal2.Cdescrech2 = FuncUtiles.CerosAIzq("", 30, " ");
-                            argarchOriginal2.Cconcdeb2NroFactura = FuncUtiles.CerosAIzq(r.Proceso.Factura.id.ToString(), 10, "0");
-                            argarchOriginal2.CFiller = FuncUtiles.CerosAIzq("", 46, " ");
+                            novedad.Cimporte2 = FuncUtiles.CerosAIzq(Conversions.ToString(Math.Round(r.v_Importe * 100m, 0)).ToString(), 15, "0");
+                            novedad.Cfechavto2 = FuncUtiles.CerosAIzq("", 8, "0");
+                            novedad.Cestado2 = "0";
+                            novedad.Cdescrech2 = FuncUtiles.CerosAIzq("", 30, " ");
+                            novedad.Cconcdeb2NroFactura = FuncUtiles.CerosAIzq(r.Proceso.Factura.id.ToString(), 10, "0");
+                            novedad.CFiller = FuncUtiles.CerosAIzq("", 46, " ");
                             Linea += novedad.Ctiporeg2 + novedad.Csubctacl2 + novedad.Csistctacl2 + novedad.Cctacl2 + novedad.Cimporte2 + novedad.Cfechavto2 + novedad.Cestado2 + novedad.Cdescrech2 + novedad.Cconcdeb2NroFactura + novedad.CFiller;
                             Linea += Environment.NewLine;
                             // The running total adds the amount rounded to two decimals, so it
@@ -112,7 +107,6 @@ namespace @base
                             lstLibroDiarioErrores.Add(r);
                         }
 
-                        argarchOriginal2 = null;
                         pb.Value = checked(pb.Value + 1);
                         lblTexto.Text = "Generando Archivo: " + Math.Round(checked(pb.Value * 100) / (double)pb.Maximum, 0) + "%";
                         // Lets the progress form repaint while the loop runs on the UI thread.
@@ -127,18 +121,16 @@ namespace @base
                     {
                         // The trailer fields are set on the object used for the last detail line.
                         // This works because the trailer uses separate fields.
-                        ArchivoBcoNacionInteligente argarchOriginal3 = novedad;
-                        argarchOriginal3.Ptiporeg3 = "3";
-                        argarchOriginal3.Ptotdeb3 = FuncUtiles.CerosAIzq(Conversions.ToString(Math.Round(importe * 100m, 0)).ToString(), 15, "0");
+                        novedad.Ptiporeg3 = "3";
+                        novedad.Ptotdeb3 = FuncUtiles.CerosAIzq(Conversions.ToString(Math.Round(importe * 100m, 0)).ToString(), 15, "0");
                         // The record count is the number of entries minus those without an
                         // account. This equals the number of detail lines, because each entry
                         // produces exactly one.
-                        argarchOriginal3.Pcantregd3 = FuncUtiles.CerosAIzq(Conversions.ToString(checked(lstLibroDiario.Count - lstLibroDiarioErrores.Count)), 6, "0");
-                        argarchOriginal3.ptotdebbna3 = FuncUtiles.CerosAIzq("", 15, "0");
-                        argarchOriginal3.Pcantregbna3 = FuncUtiles.CerosAIzq("", 6, "0");
-                        argarchOriginal3.PFiller = FuncUtiles.CerosAIzq("", 85, " ");
-                        Linea = Linea + argarchOriginal3.Ptiporeg3 + argarchOriginal3.Ptotdeb3 + argarchOriginal3.Pcantregd3 + argarchOriginal3.ptotdebbna3 + argarchOriginal3.Pcantregbna3 + argarchOriginal3.PFiller;
-                        argarchOriginal3 = null;
+                        novedad.Pcantregd3 = FuncUtiles.CerosAIzq(Conversions.ToString(checked(lstLibroDiario.Count - lstLibroDiarioErrores.Count)), 6, "0");
+                        novedad.ptotdebbna3 = FuncUtiles.CerosAIzq("", 15, "0");
+                        novedad.Pcantregbna3 = FuncUtiles.CerosAIzq("", 6, "0");
+                        novedad.PFiller = FuncUtiles.CerosAIzq("", 85, " ");
+                        Linea = Linea + novedad.Ptiporeg3 + novedad.Ptotdeb3 + novedad.Pcantregd3 + novedad.ptotdebbna3 + novedad.Pcantregbna3 + novedad.PFiller;
                         // The append flag is false, so if the chosen file already exists the new
                         // content replaces it.
                         My.MyProject.Computer.FileSystem.WriteAllText(guardar.FileName, Linea, false, System.Text.Encoding.ASCII);
@@ -155,9 +147,8 @@ namespace @base
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                Exception e = ex;
                 frmArchivo.Close();
-                MessageBox.Show(e.Message);
+                MessageBox.Show(ex.Message);
                 ProjectData.ClearProjectError();
             }
         }
