@@ -171,23 +171,22 @@ namespace @base
 
             try
             {
-                var argguardar = new SaveFileDialog();
+                guardar = new SaveFileDialog();
                 importe = default;
                 nroIntegrante = 0;
-                guardar = argguardar;
                 guardar.CheckPathExists = true;
                 guardar.AddExtension = true;
                 guardar.ValidateNames = true;
                 guardar.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
                 guardar.Title = @"Archivo Banco Patagonia                        ";
-                var argcArchivoBcoPatagonia = new ArchivoBcoPatagonia();
-                argcArchivoBcoPatagonia.FechaVtoDate = fechaVto;
-                argcArchivoBcoPatagonia.fechaPresentacionDate = FechaHoy;
-                string diaMes = FuncUtiles.CerosAIzq(Conversions.ToString(argcArchivoBcoPatagonia.fechaPresentacionDate.Day), 2, "0") + FuncUtiles.CerosAIzq(Conversions.ToString(argcArchivoBcoPatagonia.fechaPresentacionDate.Month), 2, "0");
+                cArchivoBcoPatagonia = new ArchivoBcoPatagonia();
+                cArchivoBcoPatagonia.FechaVtoDate = fechaVto;
+                cArchivoBcoPatagonia.fechaPresentacionDate = FechaHoy;
+                string diaMes = FuncUtiles.CerosAIzq(Conversions.ToString(cArchivoBcoPatagonia.fechaPresentacionDate.Day), 2, "0") + FuncUtiles.CerosAIzq(Conversions.ToString(cArchivoBcoPatagonia.fechaPresentacionDate.Month), 2, "0");
                 // The file name is "ORI" + ddmm of the presentation date + the sequence + "." +
                 // OrigenComercial. For example, day 7 of month 3 with sequence 1 gives
                 // "ORI07031.<origin>".
-                guardar.FileName = "ORI" + diaMes + Conversions.ToString(nroSecuencia) + "." + argcArchivoBcoPatagonia.OrigenComercial;
+                guardar.FileName = "ORI" + diaMes + Conversions.ToString(nroSecuencia) + "." + cArchivoBcoPatagonia.OrigenComercial;
                 if (guardar.ShowDialog() == DialogResult.OK)
                 {
                     frmArchivo = FuncUtiles.FormularioProgreso(ref pb, ref lblTexto);
@@ -196,33 +195,29 @@ namespace @base
                     // Header, detail and trailer lines all share this single instance. Fields set
                     // once, such as cuitEmpresa, carry over into every detail line and into the
                     // trailer.
-                    cArchivoBcoPatagonia = argcArchivoBcoPatagonia;
                     cArchivoBcoPatagonia.cuitEmpresa = ClsVariablesSesion.Instancia.Empresa.cuit;
                     Linea = cArchivoBcoPatagonia.tipoNovedadEncabezado + cArchivoBcoPatagonia.cuitEmpresa + cArchivoBcoPatagonia.productoPrestacion + cArchivoBcoPatagonia.OrigenComercial + cArchivoBcoPatagonia.fechaPresentacion + FuncUtiles.CerosAIzq("", 12, " ") + cArchivoBcoPatagonia.razonSocial + FuncUtiles.CerosAIzq("", 120, " ");
                     Linea += Environment.NewLine;
-                    cArchivoBcoPatagonia = null;
                     foreach (var r in lstLibroDiario)
                     {
-                        // This is the same shared object, not a new one. Fields written for one
-                        // entry remain until the next entry overwrites them.
-                        ArchivoBcoPatagonia argarchOriginal = argcArchivoBcoPatagonia;
                         decimal impTotal, impDividido;
                         int cont;
                         string refNroCuota;
 
+                        // Fields written for one entry remain until the next entry overwrites them.
                         if (r.Entidad.lstEntidadCuenta.Count > 0)
                         {
                             // Account choice follows the same rule as the Nación file: a single
                             // account, else the first whose v_cbuBanco equals "???", else the
                             // first account.
                             if (r.Entidad.lstEntidadCuenta.Count == 1)
-                                argarchOriginal.cbuCliente = r.Entidad.lstEntidadCuenta.First();
+                                cArchivoBcoPatagonia.cbuCliente = r.Entidad.lstEntidadCuenta.First();
                             else if (r.Entidad.lstEntidadCuenta.Find(x => Operators.CompareString(x.v_cbuBanco, "???", false)==0)!=null)
-                                argarchOriginal.cbuCliente = r.Entidad.lstEntidadCuenta.Find(x => Operators.CompareString(x.v_cbuBanco, "???", false) == 0);
+                                cArchivoBcoPatagonia.cbuCliente = r.Entidad.lstEntidadCuenta.Find(x => Operators.CompareString(x.v_cbuBanco, "???", false) == 0);
                             else
-                                argarchOriginal.cbuCliente = r.Entidad.lstEntidadCuenta.First();
-                            argarchOriginal.cuitCliente = r.Entidad.cuitOdni;
-                            argarchOriginal.identificadorClientePagador_EntidadID = FuncUtiles.CerosAIzq(Conversions.ToString(r.Entidad.id), 8, "0");
+                                cArchivoBcoPatagonia.cbuCliente = r.Entidad.lstEntidadCuenta.First();
+                            cArchivoBcoPatagonia.cuitCliente = r.Entidad.cuitOdni;
+                            cArchivoBcoPatagonia.identificadorClientePagador_EntidadID = FuncUtiles.CerosAIzq(Conversions.ToString(r.Entidad.id), 8, "0");
 
                             // Si el importe supera el de la cuota, necesito dividirlo en cuotas
                             impDividido = Conversions.ToDecimal(parametro.GetValor("PATAGONIA IMPORTE CUOTA DIVIDIDO", "200", "Importe de la cuota cuando voy a dividir para el convenio patagonia"));
@@ -237,16 +232,16 @@ namespace @base
                             {
                                 if (decimal.Compare(impTotal, impDividido) > 0)
                                 {
-                                    argarchOriginal.importeDecimal = Conversions.ToDecimal(Conversions.ToString(Math.Round(impDividido, 2)));
+                                    cArchivoBcoPatagonia.importeDecimal = Conversions.ToDecimal(Conversions.ToString(Math.Round(impDividido, 2)));
                                 }
                                 else
                                 {
-                                    argarchOriginal.importeDecimal = Conversions.ToDecimal(Conversions.ToString(Math.Round(impTotal, 2)));
+                                    cArchivoBcoPatagonia.importeDecimal = Conversions.ToDecimal(Conversions.ToString(Math.Round(impTotal, 2)));
                                 }
 
                                 refNroCuota = FuncUtiles.CerosAIzq(Conversions.ToString(cont), 2, "0") + "-";
-                                argarchOriginal.referenciaDebito_FacturaId = refNroCuota + r.Proceso.Factura.id;
-                                Linea = Conversions.ToString(Operators.ConcatenateObject(Linea, Operators.ConcatenateObject(Operators.ConcatenateObject(Operators.ConcatenateObject(Operators.ConcatenateObject(Operators.ConcatenateObject(Operators.ConcatenateObject(argarchOriginal.tipoNovedadCuerpo + argarchOriginal.cuitCliente + argarchOriginal.cbuCliente.cbu + argarchOriginal.identificadorClientePagador_EntidadID + argarchOriginal.fechaVto + argarchOriginal.productoPrestacion, RellenarBlanco("", 15, true)), argarchOriginal.referenciaDebito_FacturaId), argarchOriginal.importe), argarchOriginal.tipoMoneda), RellenarBlanco("", 74, true)), argarchOriginal.cuitEmpresa)));
+                                cArchivoBcoPatagonia.referenciaDebito_FacturaId = refNroCuota + r.Proceso.Factura.id;
+                                Linea = Conversions.ToString(Operators.ConcatenateObject(Linea, Operators.ConcatenateObject(Operators.ConcatenateObject(Operators.ConcatenateObject(Operators.ConcatenateObject(Operators.ConcatenateObject(Operators.ConcatenateObject(cArchivoBcoPatagonia.tipoNovedadCuerpo + cArchivoBcoPatagonia.cuitCliente + cArchivoBcoPatagonia.cbuCliente.cbu + cArchivoBcoPatagonia.identificadorClientePagador_EntidadID + cArchivoBcoPatagonia.fechaVto + cArchivoBcoPatagonia.productoPrestacion, RellenarBlanco("", 15, true)), cArchivoBcoPatagonia.referenciaDebito_FacturaId), cArchivoBcoPatagonia.importe), cArchivoBcoPatagonia.tipoMoneda), RellenarBlanco("", 74, true)), cArchivoBcoPatagonia.cuitEmpresa)));
                                 Linea += Environment.NewLine;
                                 impTotal = decimal.Subtract(impTotal,impDividido);
                                 cont = checked(cont + 1);
@@ -264,7 +259,6 @@ namespace @base
                             lstLibroDiarioErrores.Add(r);
                         }
 
-                        argarchOriginal = null;
                         pb.Value = checked(pb.Value + 1);
                         lblTexto.Text = "Generando Archivo: " + Math.Round(checked(pb.Value * 100) / (double)pb.Maximum, 0) + "%";
                         Application.DoEvents();
@@ -273,13 +267,11 @@ namespace @base
                     frmArchivo.Close();
                     if (lstLibroDiario.Count > lstLibroDiarioErrores.Count)
                     {
-                        ArchivoBcoPatagonia argarchOriginal1 = argcArchivoBcoPatagonia;
                         // The case count is padded to 7 digits and the amount in cents to 15
                         // digits.
-                        argarchOriginal1.cantidadCasos = FuncUtiles.CerosAIzq(Conversions.ToString(nroIntegrante), 7, "0");
-                        argarchOriginal1.importeCasos = FuncUtiles.CerosAIzq(Conversions.ToString(Math.Round(importe * 100m, 0)).ToString(), 15, "0");
-                        Linea = Conversions.ToString(Operators.ConcatenateObject(Linea, Operators.ConcatenateObject(argarchOriginal1.tipoNovedadPie + argarchOriginal1.cantidadCasos + argarchOriginal1.importeCasos, RellenarBlanco("", 177, true))));
-                        argarchOriginal1 = null;
+                        cArchivoBcoPatagonia.cantidadCasos = FuncUtiles.CerosAIzq(Conversions.ToString(nroIntegrante), 7, "0");
+                        cArchivoBcoPatagonia.importeCasos = FuncUtiles.CerosAIzq(Conversions.ToString(Math.Round(importe * 100m, 0)).ToString(), 15, "0");
+                        Linea = Conversions.ToString(Operators.ConcatenateObject(Linea, Operators.ConcatenateObject(cArchivoBcoPatagonia.tipoNovedadPie + cArchivoBcoPatagonia.cantidadCasos + cArchivoBcoPatagonia.importeCasos, RellenarBlanco("", 177, true))));
                         My.MyProject.Computer.FileSystem.WriteAllText(guardar.FileName, Linea, false, System.Text.Encoding.ASCII);
                     }
 
@@ -292,9 +284,8 @@ namespace @base
             catch (Exception ex)
             {
                 ProjectData.SetProjectError(ex);
-                Exception e = ex;
                 frmArchivo.Close();
-                MessageBox.Show(e.Message);
+                MessageBox.Show(ex.Message);
                 ProjectData.ClearProjectError();
             }
         }
