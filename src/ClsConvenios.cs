@@ -241,7 +241,7 @@ namespace @base
 
                                 refNroCuota = FuncUtiles.CerosAIzq(Conversions.ToString(cont), 2, "0") + "-";
                                 cArchivoBcoPatagonia.referenciaDebito_FacturaId = refNroCuota + r.Proceso.Factura.id;
-                                Linea = Conversions.ToString(Operators.ConcatenateObject(Linea, Operators.ConcatenateObject(Operators.ConcatenateObject(Operators.ConcatenateObject(Operators.ConcatenateObject(Operators.ConcatenateObject(Operators.ConcatenateObject(cArchivoBcoPatagonia.tipoNovedadCuerpo + cArchivoBcoPatagonia.cuitCliente + cArchivoBcoPatagonia.cbuCliente.cbu + cArchivoBcoPatagonia.identificadorClientePagador_EntidadID + cArchivoBcoPatagonia.fechaVto + cArchivoBcoPatagonia.productoPrestacion, RellenarBlanco("", 15, true)), cArchivoBcoPatagonia.referenciaDebito_FacturaId), cArchivoBcoPatagonia.importe), cArchivoBcoPatagonia.tipoMoneda), RellenarBlanco("", 74, true)), cArchivoBcoPatagonia.cuitEmpresa)));
+                                Linea += cArchivoBcoPatagonia.tipoNovedadCuerpo + cArchivoBcoPatagonia.cuitCliente + cArchivoBcoPatagonia.cbuCliente.cbu + cArchivoBcoPatagonia.identificadorClientePagador_EntidadID + cArchivoBcoPatagonia.fechaVto + cArchivoBcoPatagonia.productoPrestacion + RellenarBlanco("", 15, true) + cArchivoBcoPatagonia.referenciaDebito_FacturaId + cArchivoBcoPatagonia.importe + cArchivoBcoPatagonia.tipoMoneda + RellenarBlanco("", 74, true) + cArchivoBcoPatagonia.cuitEmpresa;
                                 Linea += Environment.NewLine;
                                 impTotal = decimal.Subtract(impTotal,impDividido);
                                 cont = checked(cont + 1);
@@ -271,7 +271,7 @@ namespace @base
                         // digits.
                         cArchivoBcoPatagonia.cantidadCasos = FuncUtiles.CerosAIzq(Conversions.ToString(nroIntegrante), 7, "0");
                         cArchivoBcoPatagonia.importeCasos = FuncUtiles.CerosAIzq(Conversions.ToString(Math.Round(importe * 100m, 0)).ToString(), 15, "0");
-                        Linea = Conversions.ToString(Operators.ConcatenateObject(Linea, Operators.ConcatenateObject(cArchivoBcoPatagonia.tipoNovedadPie + cArchivoBcoPatagonia.cantidadCasos + cArchivoBcoPatagonia.importeCasos, RellenarBlanco("", 177, true))));
+                        Linea += cArchivoBcoPatagonia.tipoNovedadPie + cArchivoBcoPatagonia.cantidadCasos + cArchivoBcoPatagonia.importeCasos + RellenarBlanco("", 177, true);
                         My.MyProject.Computer.FileSystem.WriteAllText(guardar.FileName, Linea, false, System.Text.Encoding.ASCII);
                     }
 
@@ -293,7 +293,7 @@ namespace @base
         /// <summary>
         /// Pads valor with spaces to cantidad characters. izq is passed through to CerosAIzq.
         /// </summary>
-        private object RellenarBlanco(string valor, int cantidad, bool izq)
+        private string RellenarBlanco(string valor, int cantidad, bool izq)
         {
             return FuncUtiles.CerosAIzq(valor, cantidad, " ", izq);
         }
