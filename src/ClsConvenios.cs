@@ -232,11 +232,11 @@ namespace @base
                             {
                                 if (decimal.Compare(impTotal, impDividido) > 0)
                                 {
-                                    cArchivoBcoPatagonia.importeDecimal = Conversions.ToDecimal(Conversions.ToString(Math.Round(impDividido, 2)));
+                                    cArchivoBcoPatagonia.importeDecimal = Math.Round(impDividido, 2);
                                 }
                                 else
                                 {
-                                    cArchivoBcoPatagonia.importeDecimal = Conversions.ToDecimal(Conversions.ToString(Math.Round(impTotal, 2)));
+                                    cArchivoBcoPatagonia.importeDecimal = Math.Round(impTotal, 2);
                                 }
 
                                 refNroCuota = FuncUtiles.CerosAIzq(Conversions.ToString(cont), 2, "0") + "-";
