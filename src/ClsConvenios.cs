@@ -21,7 +21,7 @@ namespace @base
             var pb = new ProgressBar();
             var lblTexto = new Label();
             // The sequence is padded to two digits, so "5" becomes "05". It becomes the last part
-            // of Esec1 on line 53.
+            // of Esec1.
             nroSecuencia = FuncUtiles.CerosAIzq(nroSecuencia, 2, "0");
             string Linea;
             decimal importe = default;
