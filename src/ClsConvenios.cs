@@ -45,28 +45,32 @@ namespace @base
                     pb.Maximum = lstLibroDiario.Count;
                     frmArchivo.Show();
                     var novedad = new ArchivoBcoNacionInteligente();
-                    novedad.EtipoRegistro = "1";
-                    novedad.Ecasa1 = "1630";
-                    novedad.Eproducto1 = "10";
-                    novedad.Ecuenta1 = "2210092315";
-                    novedad.Emoneda = "P";
-                    novedad.Eid1 = "E";
+                    ArchivoBcoNacionInteligente argarchOriginal = novedad;
+                    argarchOriginal.EtipoRegistro = "1";
+                    argarchOriginal.Ecasa1 = "1630";
+                    argarchOriginal.Eproducto1 = "10";
+                    argarchOriginal.Ecuenta1 = "2210092315";
+                    argarchOriginal.Emoneda = "P";
+                    argarchOriginal.Eid1 = "E";
                     // Esec1 is the month in two digits followed by the sequence. For example,
                     // month 3 and sequence "05" give "0305".
-                    novedad.Esec1 = FuncUtiles.CerosAIzq(fechaVencimiento.Month.ToString(), 2, "0");
-                    novedad.Esec1 = novedad.Esec1 + nroSecuencia;
+                    argarchOriginal.Esec1 = FuncUtiles.CerosAIzq(fechaVencimiento.Month.ToString(), 2, "0");
+                    ArchivoBcoNacionInteligente argarchOriginal1 = novedad;
+                    argarchOriginal1.Esec1 = novedad.Esec1 + nroSecuencia;
                     // The date is written as yyyymmdd: four digits for the year, then two for the
                     // month, then two for the day.
-                    novedad.Efechatop1 = FuncUtiles.CerosAIzq(fechaVencimiento.Year.ToString(), 4, "0") + FuncUtiles.CerosAIzq(fechaVencimiento.Month.ToString(), 2, "0") + FuncUtiles.CerosAIzq(fechaVencimiento.Day.ToString(), 2, "0");
-                    novedad.Ebna1 = "REE";
-                    novedad.EFiller = FuncUtiles.CerosAIzq("", 94, " ");
+                    argarchOriginal.Efechatop1 = FuncUtiles.CerosAIzq(fechaVencimiento.Year.ToString(), 4, "0") + FuncUtiles.CerosAIzq(fechaVencimiento.Month.ToString(), 2, "0") + FuncUtiles.CerosAIzq(fechaVencimiento.Day.ToString(), 2, "0");
+                    argarchOriginal.Ebna1 = "REE";
+                    argarchOriginal.EFiller = FuncUtiles.CerosAIzq("", 94, " ");
                     Linea = novedad.EtipoRegistro + novedad.Ecasa1 + novedad.Eproducto1 + novedad.Ecuenta1 + novedad.Emoneda + novedad.Eid1 + novedad.Esec1 + novedad.Efechatop1 + novedad.Ebna1 + novedad.EFiller;
                     Linea += Environment.NewLine;
+                    argarchOriginal = null;
                     // Every entry advances the progress bar, whether or not it has an account.
                     // Because of this, pb.Maximum equals lstLibroDiario.Count.
                     foreach (var r in lstLibroDiario)
                     {
                         novedad = new ArchivoBcoNacionInteligente();
+                        ArchivoBcoNacionInteligente argarchOriginal2 = novedad;
                         var cbus = new entidad_cuenta();
                         // Entries whose customer has no bank account get no detail line. They are
                         // added to lstLibroDiarioErrores instead.
@@ -81,21 +85,21 @@ namespace @base
                                 cbus = r.Entidad.lstEntidadCuenta.Find(x => Operators.CompareString(x.v_cbuBanco, "011", false) == 0);
                             else
                                 cbus = r.Entidad.lstEntidadCuenta.First();
-                            novedad.Ctiporeg2 = "2";
-                            novedad.Csubctacl2 = FuncUtiles.CerosAIzq(cbus.v_cbuSucursal, 4, "0");
+                            argarchOriginal2.Ctiporeg2 = "2";
+                            argarchOriginal2.Csubctacl2 = FuncUtiles.CerosAIzq(cbus.v_cbuSucursal, 4, "0");
                             if (Operators.CompareString(cbus.tipo, "CUENTA CORRIENTE", false) == 0)
-                                novedad.Csistctacl2 = "CC";
+                                argarchOriginal2.Csistctacl2 = "CC";
                             else
-                                novedad.Csistctacl2 = "CA";
-                            novedad.Cctacl2 = FuncUtiles.CerosAIzq(cbus.v_cbuCuentaNro, 11, "0");
+                                argarchOriginal2.Csistctacl2 = "CA";
+                            argarchOriginal2.Cctacl2 = FuncUtiles.CerosAIzq(cbus.v_cbuCuentaNro, 11, "0");
                             // The amount is written in cents, zero-padded to 15 digits. For
                             // example, 123.45 becomes "000000000012345".
-                            novedad.Cimporte2 = FuncUtiles.CerosAIzq(Conversions.ToString(Math.Round(r.v_Importe * 100m, 0)).ToString(), 15, "0");
-                            novedad.Cfechavto2 = FuncUtiles.CerosAIzq("", 8, "0");
-                            novedad.Cestado2 = "0";
-                            novedad.Cdescrech2 = FuncUtiles.CerosAIzq("", 30, " ");
-                            novedad.Cconcdeb2NroFactura = FuncUtiles.CerosAIzq(r.Proceso.Factura.id.ToString(), 10, "0");
-                            novedad.CFiller = FuncUtiles.CerosAIzq("", 46, " ");
+                            argarchOriginal2.Cimporte2 = FuncUtiles.CerosAIzq(Conversions.ToString(Math.Round(r.v_Importe * 100m, 0)).ToString(), 15, "0");
+                            argarchOriginal2.Cfechavto2 = FuncUtiles.CerosAIzq("", 8, "0");
+                            argarchOriginal2.Cestado2 = "0";
+                            argarchOriginal2.Cdescrech2 = FuncUtiles.CerosAIzq("", 30, " ");
+                            argarchOriginal2.Cconcdeb2NroFactura = FuncUtiles.CerosAIzq(r.Proceso.Factura.id.ToString(), 10, "0");
+                            argarchOriginal2.CFiller = FuncUtiles.CerosAIzq("", 46, " ");
                             Linea += novedad.Ctiporeg2 + novedad.Csubctacl2 + novedad.Csistctacl2 + novedad.Cctacl2 + novedad.Cimporte2 + novedad.Cfechavto2 + novedad.Cestado2 + novedad.Cdescrech2 + novedad.Cconcdeb2NroFactura + novedad.CFiller;
                             Linea += Environment.NewLine;
                             // The running total adds the amount rounded to two decimals, so it
@@ -107,6 +111,7 @@ namespace @base
                             lstLibroDiarioErrores.Add(r);
                         }
 
+                        argarchOriginal2 = null;
                         pb.Value = checked(pb.Value + 1);
                         lblTexto.Text = "Generando Archivo: " + Math.Round(checked(pb.Value * 100) / (double)pb.Maximum, 0) + "%";
                         // Lets the progress form repaint while the loop runs on the UI thread.
@@ -121,16 +126,18 @@ namespace @base
                     {
                         // The trailer fields are set on the object used for the last detail line.
                         // This works because the trailer uses separate fields.
-                        novedad.Ptiporeg3 = "3";
-                        novedad.Ptotdeb3 = FuncUtiles.CerosAIzq(Conversions.ToString(Math.Round(importe * 100m, 0)).ToString(), 15, "0");
+                        ArchivoBcoNacionInteligente argarchOriginal3 = novedad;
+                        argarchOriginal3.Ptiporeg3 = "3";
+                        argarchOriginal3.Ptotdeb3 = FuncUtiles.CerosAIzq(Conversions.ToString(Math.Round(importe * 100m, 0)).ToString(), 15, "0");
                         // The record count is the number of entries minus those without an
                         // account. This equals the number of detail lines, because each entry
                         // produces exactly one.
-                        novedad.Pcantregd3 = FuncUtiles.CerosAIzq(Conversions.ToString(checked(lstLibroDiario.Count - lstLibroDiarioErrores.Count)), 6, "0");
-                        novedad.ptotdebbna3 = FuncUtiles.CerosAIzq("", 15, "0");
-                        novedad.Pcantregbna3 = FuncUtiles.CerosAIzq("", 6, "0");
-                        novedad.PFiller = FuncUtiles.CerosAIzq("", 85, " ");
-                        Linea = Linea + novedad.Ptiporeg3 + novedad.Ptotdeb3 + novedad.Pcantregd3 + novedad.ptotdebbna3 + novedad.Pcantregbna3 + novedad.PFiller;
+                        argarchOriginal3.Pcantregd3 = FuncUtiles.CerosAIzq(Conversions.ToString(checked(lstLibroDiario.Count - lstLibroDiarioErrores.Count)), 6, "0");
+                        argarchOriginal3.ptotdebbna3 = FuncUtiles.CerosAIzq("", 15, "0");
+                        argarchOriginal3.Pcantregbna3 = FuncUtiles.CerosAIzq("", 6, "0");
+                        argarchOriginal3.PFiller = FuncUtiles.CerosAIzq("", 85, " ");
+                        Linea = Linea + argarchOriginal3.Ptiporeg3 + argarchOriginal3.Ptotdeb3 + argarchOriginal3.Pcantregd3 + argarchOriginal3.ptotdebbna3 + argarchOriginal3.Pcantregbna3 + argarchOriginal3.PFiller;
+                        argarchOriginal3 = null;
                         // The append flag is false, so if the chosen file already exists the new
                         // content replaces it.
                         My.MyProject.Computer.FileSystem.WriteAllText(guardar.FileName, Linea, false, System.Text.Encoding.ASCII);
@@ -179,14 +186,14 @@ namespace @base
                 guardar.ValidateNames = true;
                 guardar.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
                 guardar.Title = @"Archivo Banco Patagonia                        ";
-                cArchivoBcoPatagonia = new ArchivoBcoPatagonia();
-                cArchivoBcoPatagonia.FechaVtoDate = fechaVto;
-                cArchivoBcoPatagonia.fechaPresentacionDate = FechaHoy;
-                string diaMes = FuncUtiles.CerosAIzq(Conversions.ToString(cArchivoBcoPatagonia.fechaPresentacionDate.Day), 2, "0") + FuncUtiles.CerosAIzq(Conversions.ToString(cArchivoBcoPatagonia.fechaPresentacionDate.Month), 2, "0");
+                var argcArchivoBcoPatagonia = new ArchivoBcoPatagonia();
+                argcArchivoBcoPatagonia.FechaVtoDate = fechaVto;
+                argcArchivoBcoPatagonia.fechaPresentacionDate = FechaHoy;
+                string diaMes = FuncUtiles.CerosAIzq(Conversions.ToString(argcArchivoBcoPatagonia.fechaPresentacionDate.Day), 2, "0") + FuncUtiles.CerosAIzq(Conversions.ToString(argcArchivoBcoPatagonia.fechaPresentacionDate.Month), 2, "0");
                 // The file name is "ORI" + ddmm of the presentation date + the sequence + "." +
                 // OrigenComercial. For example, day 7 of month 3 with sequence 1 gives
                 // "ORI07031.<origin>".
-                guardar.FileName = "ORI" + diaMes + Conversions.ToString(nroSecuencia) + "." + cArchivoBcoPatagonia.OrigenComercial;
+                guardar.FileName = "ORI" + diaMes + Conversions.ToString(nroSecuencia) + "." + argcArchivoBcoPatagonia.OrigenComercial;
                 if (guardar.ShowDialog() == DialogResult.OK)
                 {
                     frmArchivo = FuncUtiles.FormularioProgreso(ref pb, ref lblTexto);
@@ -195,29 +202,33 @@ namespace @base
                     // Header, detail and trailer lines all share this single instance. Fields set
                     // once, such as cuitEmpresa, carry over into every detail line and into the
                     // trailer.
+                    cArchivoBcoPatagonia = argcArchivoBcoPatagonia;
                     cArchivoBcoPatagonia.cuitEmpresa = ClsVariablesSesion.Instancia.Empresa.cuit;
                     Linea = cArchivoBcoPatagonia.tipoNovedadEncabezado + cArchivoBcoPatagonia.cuitEmpresa + cArchivoBcoPatagonia.productoPrestacion + cArchivoBcoPatagonia.OrigenComercial + cArchivoBcoPatagonia.fechaPresentacion + FuncUtiles.CerosAIzq("", 12, " ") + cArchivoBcoPatagonia.razonSocial + FuncUtiles.CerosAIzq("", 120, " ");
                     Linea += Environment.NewLine;
+                    cArchivoBcoPatagonia = null;
                     foreach (var r in lstLibroDiario)
                     {
+                        // This is the same shared object, not a new one. Fields written for one
+                        // entry remain until the next entry overwrites them.
+                        ArchivoBcoPatagonia argarchOriginal = argcArchivoBcoPatagonia;
                         decimal impTotal, impDividido;
                         int cont;
                         string refNroCuota;
 
-                        // Fields written for one entry remain until the next entry overwrites them.
                         if (r.Entidad.lstEntidadCuenta.Count > 0)
                         {
                             // Account choice follows the same rule as the Nación file: a single
                             // account, else the first whose v_cbuBanco equals "???", else the
                             // first account.
                             if (r.Entidad.lstEntidadCuenta.Count == 1)
-                                cArchivoBcoPatagonia.cbuCliente = r.Entidad.lstEntidadCuenta.First();
+                                argarchOriginal.cbuCliente = r.Entidad.lstEntidadCuenta.First();
                             else if (r.Entidad.lstEntidadCuenta.Find(x => Operators.CompareString(x.v_cbuBanco, "???", false)==0)!=null)
-                                cArchivoBcoPatagonia.cbuCliente = r.Entidad.lstEntidadCuenta.Find(x => Operators.CompareString(x.v_cbuBanco, "???", false) == 0);
+                                argarchOriginal.cbuCliente = r.Entidad.lstEntidadCuenta.Find(x => Operators.CompareString(x.v_cbuBanco, "???", false) == 0);
                             else
-                                cArchivoBcoPatagonia.cbuCliente = r.Entidad.lstEntidadCuenta.First();
-                            cArchivoBcoPatagonia.cuitCliente = r.Entidad.cuitOdni;
-                            cArchivoBcoPatagonia.identificadorClientePagador_EntidadID = FuncUtiles.CerosAIzq(Conversions.ToString(r.Entidad.id), 8, "0");
+                                argarchOriginal.cbuCliente = r.Entidad.lstEntidadCuenta.First();
+                            argarchOriginal.cuitCliente = r.Entidad.cuitOdni;
+                            argarchOriginal.identificadorClientePagador_EntidadID = FuncUtiles.CerosAIzq(Conversions.ToString(r.Entidad.id), 8, "0");
 
                             // Si el importe supera el de la cuota, necesito dividirlo en cuotas
                             impDividido = Conversions.ToDecimal(parametro.GetValor("PATAGONIA IMPORTE CUOTA DIVIDIDO", "200", "Importe de la cuota cuando voy a dividir para el convenio patagonia"));
@@ -232,16 +243,16 @@ namespace @base
                             {
                                 if (decimal.Compare(impTotal, impDividido) > 0)
                                 {
-                                    cArchivoBcoPatagonia.importeDecimal = Math.Round(impDividido, 2);
+                                    argarchOriginal.importeDecimal = Math.Round(impDividido, 2);
                                 }
                                 else
                                 {
-                                    cArchivoBcoPatagonia.importeDecimal = Math.Round(impTotal, 2);
+                                    argarchOriginal.importeDecimal = Math.Round(impTotal, 2);
                                 }
 
                                 refNroCuota = FuncUtiles.CerosAIzq(Conversions.ToString(cont), 2, "0") + "-";
-                                cArchivoBcoPatagonia.referenciaDebito_FacturaId = refNroCuota + r.Proceso.Factura.id;
-                                Linea += cArchivoBcoPatagonia.tipoNovedadCuerpo + cArchivoBcoPatagonia.cuitCliente + cArchivoBcoPatagonia.cbuCliente.cbu + cArchivoBcoPatagonia.identificadorClientePagador_EntidadID + cArchivoBcoPatagonia.fechaVto + cArchivoBcoPatagonia.productoPrestacion + RellenarBlanco("", 15, true) + cArchivoBcoPatagonia.referenciaDebito_FacturaId + cArchivoBcoPatagonia.importe + cArchivoBcoPatagonia.tipoMoneda + RellenarBlanco("", 74, true) + cArchivoBcoPatagonia.cuitEmpresa;
+                                argarchOriginal.referenciaDebito_FacturaId = refNroCuota + r.Proceso.Factura.id;
+                                Linea += argarchOriginal.tipoNovedadCuerpo + argarchOriginal.cuitCliente + argarchOriginal.cbuCliente.cbu + argarchOriginal.identificadorClientePagador_EntidadID + argarchOriginal.fechaVto + argarchOriginal.productoPrestacion + RellenarBlanco("", 15, true) + argarchOriginal.referenciaDebito_FacturaId + argarchOriginal.importe + argarchOriginal.tipoMoneda + RellenarBlanco("", 74, true) + argarchOriginal.cuitEmpresa;
                                 Linea += Environment.NewLine;
                                 impTotal = decimal.Subtract(impTotal,impDividido);
                                 cont = checked(cont + 1);
@@ -259,6 +270,7 @@ namespace @base
                             lstLibroDiarioErrores.Add(r);
                         }
 
+                        argarchOriginal = null;
                         pb.Value = checked(pb.Value + 1);
                         lblTexto.Text = "Generando Archivo: " + Math.Round(checked(pb.Value * 100) / (double)pb.Maximum, 0) + "%";
                         Application.DoEvents();
@@ -267,11 +279,13 @@ namespace @base
                     frmArchivo.Close();
                     if (lstLibroDiario.Count > lstLibroDiarioErrores.Count)
                     {
+                        ArchivoBcoPatagonia argarchOriginal1 = argcArchivoBcoPatagonia;
                         // The case count is padded to 7 digits and the amount in cents to 15
                         // digits.
-                        cArchivoBcoPatagonia.cantidadCasos = FuncUtiles.CerosAIzq(Conversions.ToString(nroIntegrante), 7, "0");
-                        cArchivoBcoPatagonia.importeCasos = FuncUtiles.CerosAIzq(Conversions.ToString(Math.Round(importe * 100m, 0)).ToString(), 15, "0");
-                        Linea += cArchivoBcoPatagonia.tipoNovedadPie + cArchivoBcoPatagonia.cantidadCasos + cArchivoBcoPatagonia.importeCasos + RellenarBlanco("", 177, true);
+                        argarchOriginal1.cantidadCasos = FuncUtiles.CerosAIzq(Conversions.ToString(nroIntegrante), 7, "0");
+                        argarchOriginal1.importeCasos = FuncUtiles.CerosAIzq(Conversions.ToString(Math.Round(importe * 100m, 0)).ToString(), 15, "0");
+                        Linea += argarchOriginal1.tipoNovedadPie + argarchOriginal1.cantidadCasos + argarchOriginal1.importeCasos + RellenarBlanco("", 177, true);
+                        argarchOriginal1 = null;
                         My.MyProject.Computer.FileSystem.WriteAllText(guardar.FileName, Linea, false, System.Text.Encoding.ASCII);
                     }
 
